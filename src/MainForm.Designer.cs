@@ -55,7 +55,7 @@ namespace JalreLix
                     }
                     else
                     {
-                        if (GlobalData.Userinfo != null && string.IsNullOrEmpty(GlobalData.Userinfo.ExamineeSn))
+                        if (GlobalData.Userinfo != null && !string.IsNullOrEmpty(GlobalData.Userinfo.ExamineeSn))
                             SaveResult.UpdateClientConnect(GlobalData.Userinfo.ExamineeSn);
                     }
 
@@ -96,11 +96,11 @@ namespace JalreLix
 
                 for (int i = 0; i < 50; i++)
                 {
-                    JalreLix.VolumeDown();
+                    VolumeHelper.VolumeDown();
                 }
                 for (int i = 0; i < 25; i++)
                 {
-                    JalreLix.VolumeUp();
+                    VolumeHelper.VolumeUp();
                 }
 
                 GetInputMethod getinput = new GetInputMethod(toolStrip1, ToolBtn, contextMenuStrip1, this);

@@ -21,6 +21,9 @@ namespace JalreLix
 		public static extern bool ReleaseCapture();
 		[DllImport("user32.dll")]
 		public static extern bool SendMessage(IntPtr hwnd, int wMsg, int wParam, int lParam);
+		private const int WM_SYSCOMMAND = 0x0112;
+		private const int SC_MOVE = 0xF010;
+		private const int HTCAPTION = 0x0002;
         public MsgForm(PageType infotype)
 		{
 			InitializeComponent();
@@ -173,6 +176,8 @@ namespace JalreLix
 
 		private void panel1_MouseDown(object sender, MouseEventArgs e)
 		{
+			ReleaseCapture();
+			SendMessage(Handle, WM_SYSCOMMAND, SC_MOVE | HTCAPTION, 0);
 		}
 
 		private void MsgForm_Load(object sender, EventArgs e)

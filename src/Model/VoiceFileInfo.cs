@@ -58,7 +58,8 @@ namespace JalreLix.Model
             }
         }
         /// <summary>
-        /// Orders by Number ascending, so 2.5 before 10 gives -1 and equal Numbers give 0. A null
+        /// Orders by Number ascending, so 2.5 before 10 gives -1, and equal Numbers by Key, so
+        /// "1-1" comes before "1-2" whatever order the folder lists them in. A null
         /// or non-VoiceFileInfo argument, or an overflowing subtraction, is logged and returns 0
         /// instead of throwing.
         /// </summary>
@@ -70,6 +71,7 @@ namespace JalreLix.Model
                 VoiceFileInfo val = (VoiceFileInfo)obj;
                 if (this.Number - val.Number > 0) ret = 1;
                 if (this.Number - val.Number < 0) ret = -1;
+                if (ret == 0) ret = string.CompareOrdinal(this.Key, val.Key);
             }
             catch (Exception ex)
             {

@@ -89,7 +89,7 @@ namespace JalreLix.Utils
 
         System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
         /// <summary>
-        /// Only the button click is wired here; InitMenus must be called to fill the menu.
+        /// Wires the button click and Application.Idle; InitMenus must be called to fill the menu.
         /// </summary>
         public GetInputMethod(System.Windows.Forms.ToolStrip toolStrip, System.Windows.Forms.ToolStripButton toolBtn, System.Windows.Forms.ContextMenuStrip contextMenuStrip, MainForm mainform)
         {
@@ -97,6 +97,7 @@ namespace JalreLix.Utils
             this.contextMenuStrip = contextMenuStrip;
             this.toolBtn = toolBtn;
             this.toolBtn.Click += new EventHandler(toolStrip_Click);
+            Application.Idle += new EventHandler(Application_Idle);
             this.mainform = mainform;
         }
         void toolStrip_Click(object sender, EventArgs e)

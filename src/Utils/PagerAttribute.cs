@@ -107,7 +107,7 @@ namespace JalreLix.Utils
         /// </summary>
         public static void Skip()
         {
-          
+            Bottom();
         }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace JalreLix.Utils
         /// </summary>
         public static void Top()
         {
-
+            CurrentQuestion = AllQuestionNodes.First(node => node.ParentNode.ParentNode == CurrentQuestionType);
         }
 
 
@@ -149,6 +149,11 @@ namespace JalreLix.Utils
         /// </summary>
         public static void Previous()
         {
+            int i = AllQuestionNodes.IndexOf(CurrentQuestion);
+            if (i > 0 && AllQuestionNodes[i - 1].ParentNode.ParentNode == CurrentQuestionType)
+            {
+                CurrentQuestion = AllQuestionNodes[i - 1];
+            }
         }
 
         /// <summary>
@@ -156,7 +161,12 @@ namespace JalreLix.Utils
         /// </summary>
         public static void Bottom()
         {
-
+            XmlNode next = GetSkipQuestionXmlNode();
+            if (next != null)
+            {
+                CurrentQuestionType = next;
+                Top();
+            }
         }
 
 

@@ -1,0 +1,9 @@
+namespace JalreLix.Model
+{
+    /// <summary>
+    /// 弹出页面的基类
+    /// </summary>
+    public class Clock_center
+    {
+    }
+}
