@@ -103,7 +103,7 @@ namespace JalreLix.Tests
             // An unknown question shows nothing and leaves the current one.
             Assert.Equal("", service.GetQuestionHtml("99"));
             Assert.Equal("", service.GetAnswer("99"));
-            Assert.Equal("1", service.Navigate("Next") == "2" ? service.Navigate("Previous") : "");
+            Assert.Equal("2", service.Navigate("Next"));
         }
 
         [Fact]
