@@ -58,7 +58,8 @@ namespace JalreLix.Service
         /// </summary>
         public void ShowMsgForm(string pageType)
         {
-            new MsgForm((PageType)Enum.Parse(typeof(PageType), pageType)).ShowDialog();
+            using (MsgForm form = new MsgForm((PageType)Enum.Parse(typeof(PageType), pageType)))
+                form.ShowDialog();
         }
 
         public void PagerDown()
