@@ -252,7 +252,12 @@ namespace JalreLix
                     MessageBox.Show(GlobalData.languagestring.Examdoesnotexist);
                     return;
                 }
-                paperSize = long.Parse(response);
+                // An empty reply (the server out of reach) or any other text is no size.
+                if (!long.TryParse(response, out paperSize))
+                {
+                    MessageBox.Show(GlobalData.languagestring.Downloadfailed);
+                    return;
+                }
                 #endregion
             }
             else

@@ -23,6 +23,7 @@ namespace JalreLix.Utils
             bool isSuccess = false;
             long lStartPos = 0;
             FileStream fs;
+            WebResponse myResponse = null;
             if (File.Exists(strFileName))
             {
                 fs = File.OpenWrite(strFileName);
@@ -43,13 +44,13 @@ namespace JalreLix.Utils
                 HttpWebRequest myRequest = (HttpWebRequest)HttpWebRequest.Create(downloadaddress);
                 if (lStartPos > 0)
                     myRequest.AddRange((int)lStartPos); //设置Range值//向服务器请求,获得服务器的回应数据流
-                Stream myStream = myRequest.GetResponse().GetResponseStream();
+                myResponse = myRequest.GetResponse();
+                Stream myStream = myResponse.GetResponseStream();
 
                 byte[] btContent = new byte[512];
                 int intSize = 0;
-                // Length on a network response stream may throw, and any exception here is caught
-                // below and reported as a failed download.
-                long returnStatus = myStream.Length;
+                // A network response stream has no Length; the response gives it.
+                long returnStatus = myResponse.ContentLength;
                 intSize = myStream.Read(btContent, 0, 512);
                 while (intSize > 0)
                 {
@@ -64,6 +65,7 @@ namespace JalreLix.Utils
             catch (Exception ex)
             {
                 fs.Close();
+                if (myResponse != null) myResponse.Close();
                 isSuccess = false;
                 LogHelper.Error(ex.Message + ex.Source);
             }

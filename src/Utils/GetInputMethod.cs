@@ -82,6 +82,10 @@ namespace JalreLix.Utils
         //加载图标——LoadIcon,参考http://msdn2.microsoft.com/ms648717(VS.85).aspx   http://www.pinvoke.net/default.aspx/user32/LoadIcon.html
         [DllImport("user32.dll")]
         public static extern IntPtr LoadIcon(IntPtr hInstance, string iID);
+
+        //释放图标——DestroyIcon
+        [DllImport("user32.dll")]
+        public static extern bool DestroyIcon(IntPtr hIcon);
         #endregion DLL定义结束
 
         string _CurrentImeHandleStr = "";
@@ -254,8 +258,11 @@ namespace JalreLix.Utils
             if (iconHandle != System.IntPtr.Zero)
             {
                 System.Diagnostics.Debug.WriteLine(string.Format("Hicon:{0}", iconHandle.ToString()));
-                // ToBitmap copies the pixels, so the bitmap stays valid after FreeLibrary.
-                bmpRtn= System.Drawing.Icon.FromHandle(iconHandle).ToBitmap();
+                // ToBitmap copies the pixels, so the bitmap stays valid after FreeLibrary and
+                // DestroyIcon.
+                using (System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(iconHandle))
+                    bmpRtn= icon.ToBitmap();
+                DestroyIcon(iconHandle);
             }
 
             // The enumeration only writes names to the debug output and loads icons; its result

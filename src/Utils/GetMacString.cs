@@ -12,13 +12,14 @@ namespace JalreLix.Utils
         public static string GetLocalMac()
         {
             string returnstr = "";
-            ManagementObjectSearcher query = new ManagementObjectSearcher("SELECT * FROM Win32_NetworkAdapterConfiguration");
-            ManagementObjectCollection queryCollection = query.Get();
-            foreach (ManagementObject mo in queryCollection)
-            {
-                if (mo["IPEnabled"].ToString() == "True")
-                    returnstr = mo["MacAddress"].ToString();
-            }
+            using (ManagementObjectSearcher query = new ManagementObjectSearcher("SELECT * FROM Win32_NetworkAdapterConfiguration"))
+            using (ManagementObjectCollection queryCollection = query.Get())
+                foreach (ManagementObject mo in queryCollection)
+                {
+                    using (mo)
+                        if (mo["IPEnabled"].ToString() == "True")
+                            returnstr = mo["MacAddress"].ToString();
+                }
             return returnstr;
         }
     }

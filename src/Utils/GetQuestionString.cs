@@ -124,7 +124,8 @@ namespace JalreLix.Utils
            
              String imgPath = imagepath + "/" + name;
 
-             String newTag = tag.Replace(srcUrl, imgPath);//将旧的src替换成新的scr 
+             // An empty src has nothing to replace, so its tag stays as it is.
+             String newTag = srcUrl.Length == 0 ? tag : tag.Replace(srcUrl, imgPath);//将旧的src替换成新的scr 
              // Replaces every identical copy of this tag, so repeated tags are rewritten together.
              questionstr = questionstr.Replace(tag, newTag);
              return newTag;

@@ -21,12 +21,10 @@ namespace JalreLix.Utils
             {
                 string url = webaddress;
                 HttpWebRequest myHttpWebRequest1 = (HttpWebRequest)WebRequest.Create(url);                //创建WebRequest对象   
-                HttpWebResponse myHttpWebResponse1 = (HttpWebResponse)myHttpWebRequest1.GetResponse();    //返回Web请求的响应   
-                Stream receviceStream = myHttpWebResponse1.GetResponseStream();                          //创建Stream对象   
-                StreamReader readerOfStream = new StreamReader(receviceStream);                           //用StreamReader对象输出请求的返回数据
-
-
-                return readerOfStream.ReadToEnd();
+                using (HttpWebResponse myHttpWebResponse1 = (HttpWebResponse)myHttpWebRequest1.GetResponse())    //返回Web请求的响应   
+                using (Stream receviceStream = myHttpWebResponse1.GetResponseStream())                          //创建Stream对象   
+                using (StreamReader readerOfStream = new StreamReader(receviceStream))                           //用StreamReader对象输出请求的返回数据
+                    return readerOfStream.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -57,17 +55,13 @@ namespace JalreLix.Utils
                 // request body is cut short or the send fails.
                 webReq.ContentLength = byteArray.Length;
 
-                Stream newStream = webReq.GetRequestStream();
-                newStream.Write(byteArray, 0, byteArray.Length);//写入参数 
-                newStream.Close();
+                using (Stream newStream = webReq.GetRequestStream())
+                    newStream.Write(byteArray, 0, byteArray.Length);//写入参数 
 
 
-                HttpWebResponse response = (HttpWebResponse)webReq.GetResponse();
-                StreamReader sr = new StreamReader(response.GetResponseStream());
-                ret = sr.ReadToEnd();
-                sr.Close();
-                response.Close();
-                newStream.Close();
+                using (HttpWebResponse response = (HttpWebResponse)webReq.GetResponse())
+                using (StreamReader sr = new StreamReader(response.GetResponseStream()))
+                    ret = sr.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -91,11 +85,10 @@ namespace JalreLix.Utils
             try
             {
                 sRequest = xdoc.OuterXml;
-                // Length is counted in characters; it matches the byte count only because ASCII
-                // writes one byte per character, so switching the encoding requires measuring the
-                // byte array instead.
-                int length = sRequest.Length;
-                ASCIIEncoding encoding = new ASCIIEncoding();
+                // Length is the byte count of the UTF-8 text, so characters outside ASCII are sent
+                // as they are.
+                UTF8Encoding encoding = new UTF8Encoding();
+                int length = encoding.GetByteCount(sRequest);
                 //通信处理
 
                 HttpWebRequest myHttpWebRequest = (HttpWebRequest)HttpWebRequest.Create(url);
@@ -105,16 +98,16 @@ namespace JalreLix.Utils
                 myHttpWebRequest.ContentType = "text/xml";  //Soap标准Http的ContentType为"text/xml"
                 myHttpWebRequest.Credentials = CredentialCache.DefaultNetworkCredentials;//取得或设置验证请求的安全性凭据
 
-                myHttpWebRequest.ContentLength = length;   //数据的长度，即Xml字符串的长度
+                myHttpWebRequest.ContentLength = length;   //数据的长度，即Xml字节的长度
 
-                Stream requestStream = myHttpWebRequest.GetRequestStream();
                 byte[] bytes = encoding.GetBytes(sRequest);
-                requestStream.Write(bytes, 0, length); //将请求数据写入发送流
+                using (Stream requestStream = myHttpWebRequest.GetRequestStream())
+                    requestStream.Write(bytes, 0, length); //将请求数据写入发送流
 
                 // 从服务器取回应答信息
                 HttpWebResponse response = (HttpWebResponse)myHttpWebRequest.GetResponse();
 
-                myStreamReader = new StreamReader(response.GetResponseStream(), Encoding.ASCII);//返回的value内容
+                myStreamReader = new StreamReader(response.GetResponseStream(), Encoding.UTF8);//返回的value内容
 
 
                 string info = myStreamReader.ReadToEnd();
@@ -132,8 +125,7 @@ namespace JalreLix.Utils
             }
             catch (Exception exp)
             {
-                strbd.AppendLine(exp.Message);
-                strbd.AppendLine(exp.StackTrace);
+                LogHelper.Error(LogHelper.GetExceptionTrace(exp));
             }
             finally
             {

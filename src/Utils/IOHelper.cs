@@ -27,9 +27,8 @@ namespace JalreLix.Utils
             bool bl = false;
             try
             {
-                StreamWriter sw = new StreamWriter(fileFullName, appendFlag,encode);
-                sw.Write(content);
-                sw.Close();
+                using (StreamWriter sw = new StreamWriter(fileFullName, appendFlag,encode))
+                    sw.Write(content);
                 bl = true;
             }
             catch (Exception e)
@@ -76,7 +75,7 @@ namespace JalreLix.Utils
         /// </summary>
         /// <param name="fileFullName">文件的绝对路径+文件名称</param>
         /// <param name="encode">编码方式</param>
-        /// <returns></returns>
+        /// <returns>文件内容；读取失败时为 null</returns>
         public static string ReadTextFile(string fileFullName,Encoding encode)
         {
             StreamReader sr = null;
@@ -86,9 +85,10 @@ namespace JalreLix.Utils
                 sr = new StreamReader(fileFullName, encode);
                 text = sr.ReadToEnd();
             }
-            catch
+            catch (Exception e)
             {
-               
+                LogHelper.Error( e.Message + e.Source);
+                text = null;
             }
             finally
             {
@@ -121,15 +121,17 @@ namespace JalreLix.Utils
             try
             {
                 sr = new StreamReader(fileFullName, encode);
-                do
+                while (sr.Peek() != -1)
                 {
                     // Concatenation in a loop copies the growing string each time, so large files
                     // cost quadratic time.
                     text += sr.ReadLine() + "\r\n";
-                } while (sr.Peek() != -1);
+                }
 
-            }catch
+            }catch (Exception e)
             {
+                LogHelper.Error( e.Message + e.Source);
+                text = null;
             }
             finally
             {
@@ -141,7 +143,8 @@ namespace JalreLix.Utils
                 }
             }
 
-            return text;
+            // An empty file or a failed read gives the default value.
+            return text ?? emptyValue;
         }
 
 
@@ -169,9 +172,9 @@ namespace JalreLix.Utils
         /// <returns></returns>
         public static bool ReplaceTextFileContent(string oldFileFullName, string newFileFullName, string oldText, string newText)
         {
-            // A read failure gives "" and that empty text is then written out, truncating the
-            // target file.
-            return WriteTextFile(newFileFullName, ReadTextFile(oldFileFullName).Replace(oldText, newText));
+            // A file that can't be read gives null, and nothing is written.
+            string text = ReadTextFile(oldFileFullName);
+            return text != null && WriteTextFile(newFileFullName, text.Replace(oldText, newText));
         }
         /// <summary>
         /// 替换文件中的某些文字
@@ -182,7 +185,7 @@ namespace JalreLix.Utils
         /// <returns></returns>
         public static bool ReplaceTextFileContent(string fileFullName, string oldText, string newText)
         {
-            return WriteTextFile(fileFullName, ReadTextFile(fileFullName).Replace(oldText, newText));
+            return ReplaceTextFileContent(fileFullName, fileFullName, oldText, newText);
         }
         #endregion
 
@@ -221,14 +224,12 @@ namespace JalreLix.Utils
             if (File.Exists(fileFullName)) File.Delete(fileFullName);
             try
             {
-                BinaryWriter binWriter;
-                binWriter = new BinaryWriter(File.Open(fileFullName, FileMode.CreateNew, FileAccess.ReadWrite));
-                binWriter.Write(fs);
-                binWriter.Close();
+                using (BinaryWriter binWriter = new BinaryWriter(File.Open(fileFullName, FileMode.CreateNew, FileAccess.ReadWrite)))
+                    binWriter.Write(fs);
                 err = true;
             }
-            catch
-            { err = false; }
+            catch (Exception e)
+            { LogHelper.Error( e.Message + e.Source); err = false; }
             return err;
 
         }

@@ -21,6 +21,12 @@ namespace JalreLix.Utils
         /// Log files go under the Log folder of GlobalData.LocalDirectory, one file per day.
         /// </summary>
         public static string gLogFileDir = Path.Combine( GlobalData.LocalDirectory,"Log");
+        /// <summary>
+        /// Set on the thread that is writing the log file, so that the write's own error report
+        /// does not write to it again.
+        /// </summary>
+        [ThreadStatic]
+        private static bool printing;
 
 
         public static void Error(string msg)
@@ -58,15 +64,17 @@ namespace JalreLix.Utils
 
             msg = "[" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + "]" + msg + "\r\n";
             if (ifShowInConsole) Console.Write(msg);
-            if (ifPrintToFile)
+            if (ifPrintToFile && !printing)
             {
                 if (!Directory.Exists(gLogFileDir))
                 {
                     Directory.CreateDirectory(gLogFileDir);
                 }
-                // This write reports its own errors through LogHelper.Error, so a failing log file
-                // leads back into Print.
+                // This write reports its own errors through LogHelper.Error; printing keeps that
+                // report from writing the failing log file again.
+                printing = true;
                 IOHelper.WriteTextFile(gLogFileDir+"\\LOG_" + DateTime.Now.ToString("yyyyMMdd") + ".log", msg, true);
+                printing = false;
             }
         }
 

@@ -34,8 +34,6 @@ namespace JalreLix.Tests
             server = Process.Start(new ProcessStartInfo("python3", $"stubs/examserver/examserver.py {port} {Output}") { WorkingDirectory = Root, UseShellExecute = false });
             AppDomain.CurrentDomain.DomainUnload += (s, e) => server.Kill();
             GlobalData.WebAddress = "http://127.0.0.1:" + port;
-            // HttpHelper.GetResult leaves its response open, which the program does once; the tests do it often.
-            ServicePointManager.DefaultConnectionLimit = 100;
             for (int i = 0; i < 100 && HttpHelper.GetResult(GlobalData.GetWebAddress(WebAddressType.getServerTime)) == ""; i++)
                 Thread.Sleep(100);
         }

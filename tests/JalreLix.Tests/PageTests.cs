@@ -96,6 +96,9 @@ namespace JalreLix.Tests
             string question = service.GetQuestionHtml("1");
             Assert.Contains("name=\"RESPONSE_1\"", question);
             Assert.Contains(GlobalData.GetFilePath(PagerFileType.Images) + "/1.png", question);
+            // An image with an empty src is left as it is.
+            File.WriteAllText(Path.Combine(GlobalData.GetFilePath(PagerFileType.Html), "2.html"), "<img src=\"\" />");
+            Assert.Equal("<img src=\"\" />", service.GetQuestionHtml("2"));
 
             service.SaveAnswer("RESPONSE_4A", "经常");
             service.SaveAnswer("RESPONSE_4B", "而且");

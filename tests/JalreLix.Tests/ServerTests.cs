@@ -2,6 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Web;
@@ -38,7 +39,11 @@ namespace JalreLix.Tests
             Assert.Equal("20260001.png", GlobalData.Userinfo.PhotoUrl);
 
             string address = GlobalData.WebAddress;
+            string logs = LogHelper.gLogFileDir;
             GlobalData.WebAddress = "http://127.0.0.1:1";
+            // The failure is logged; a log file that can't be written is passed over.
+            LogHelper.gLogFileDir = Path.Combine(Output, "Log");
+            Directory.CreateDirectory(Path.Combine(LogHelper.gLogFileDir, "LOG_" + DateTime.Now.ToString("yyyyMMdd") + ".log"));
             try
             {
                 Assert.Equal(GlobalData.languagestring.Loginfailed, service.Login("20260001"));
@@ -46,12 +51,16 @@ namespace JalreLix.Tests
             finally
             {
                 GlobalData.WebAddress = address;
+                LogHelper.gLogFileDir = logs;
             }
         }
 
         [Fact]
         public void InitDataTakesTheServerTimeAndKeepsItRunning()
         {
+            // Each reading gives its connection back.
+            for (int i = 0; i < 3; i++)
+                Assert.NotEqual("", HttpHelper.GetResult(GlobalData.GetWebAddress(WebAddressType.getServerTime)));
             GlobalData.InitData();
             DateTime start = GlobalData.ServerCurrentTime;
             Assert.InRange((DateTime.Now - start).TotalSeconds, -5, 5);
@@ -82,6 +91,36 @@ namespace JalreLix.Tests
             Assert.True(File.Exists(GlobalData.GetFilePath(PagerFileType.PagerAttribute)));
             Assert.Contains("HSK（四级）考试须知", GlobalData.Notice);
             File.Delete(path);
+
+            // With the server out of reach MainForm says so and starts no download.
+            new ClientService(new System.Windows.Forms.WebBrowser()).Login("20260001");
+            string address = GlobalData.WebAddress;
+            GlobalData.WebAddress = "http://127.0.0.1:1";
+            bool told = false;
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToList())
+                {
+                    told = true;
+                    box.Close();
+                }
+            };
+            using (var form = new MainForm())
+            {
+                timer.Start();
+                try
+                {
+                    typeof(MainForm).GetMethod("BeginDownLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                }
+                finally
+                {
+                    timer.Stop();
+                    GlobalData.WebAddress = address;
+                }
+                Assert.True(told);
+                Assert.Null(Field<DownLoad>(form, "download"));
+            }
         }
 
         [Fact]
