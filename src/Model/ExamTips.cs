@@ -3,7 +3,7 @@ using JalreLix.Common;
 
 namespace JalreLix.Model
 {
-	public class ExamTips : Clock_center
+	public class ExamTips : PopupPage
 	{
 		/// <summary>
 		/// Must run after the page has loaded, like InstructionsSinglePage: writes the exam tips

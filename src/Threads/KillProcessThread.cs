@@ -76,7 +76,7 @@ namespace JalreLix.Threads
       
           
         }
-        public void Disponse()
+        public void Dispose()
         {
             this.Stop();
         }

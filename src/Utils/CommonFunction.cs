@@ -13,7 +13,7 @@ namespace JalreLix.Utils
 
             return htmlElement.GetAttribute(CommonDictionary.Value); 
         }
-        public static void Setvlue(HtmlElement htmlElement, string value)
+        public static void SetValue(HtmlElement htmlElement, string value)
         {
             htmlElement.SetAttribute(CommonDictionary.Value,value);
             

@@ -17,7 +17,7 @@ namespace JalreLix.Utils
         {
         }
 
-        public bool DeownloadFile(string strFileName)
+        public bool DownloadFile(string strFileName)
         {
             //打开上次下载的文件
             bool isSuccess = false;
@@ -50,7 +50,7 @@ namespace JalreLix.Utils
                 byte[] btContent = new byte[512];
                 int intSize = 0;
                 // A network response stream has no Length; the response gives it.
-                long returnStatus = myResponse.ContentLength;
+                long contentLength = myResponse.ContentLength;
                 intSize = myStream.Read(btContent, 0, 512);
                 while (intSize > 0)
                 {

@@ -67,10 +67,10 @@ namespace JalreLix.Utils
                         string[] strarry = responsestr.Split(':');
                         for (int i = 0; i < strarry.Length; i++)
                         {
-                            string csod = strarry[i];
-                            if (csod.Contains("RESPONSE"))
+                            string responseName = strarry[i];
+                            if (responseName.Contains("RESPONSE"))
                             {
-                                Arrayoptions.Add(csod.Split('_')[1]);
+                                Arrayoptions.Add(responseName.Split('_')[1]);
                             }
                         }
                     }

@@ -189,7 +189,7 @@ namespace JalreLix.Utils
             // Setting CurrentInputLanguage switches input for the whole application, not only for
             // the menu.
             Application.CurrentInputLanguage = (InputLanguage)oMenu.Tag;
-            InputLanauageChangedUI();
+            InputLanguageChangedUI();
         }
 
         /// <summary>
@@ -308,7 +308,7 @@ namespace JalreLix.Utils
             return true;
         }
 
-        private void Form17_InputLanguageChanged(object sender, InputLanguageChangedEventArgs e)
+        private void mainform_InputLanguageChanged(object sender, InputLanguageChangedEventArgs e)
         {
             Application.CurrentInputLanguage = e.InputLanguage;
             ChangeIme(e.InputLanguage.Handle);
@@ -328,7 +328,7 @@ namespace JalreLix.Utils
                 else
                     menuItem.CheckState = CheckState.Unchecked;
             }
-            InputLanauageChangedUI();
+            InputLanguageChangedUI();
 
         }
 
@@ -336,7 +336,7 @@ namespace JalreLix.Utils
         /// The button shows the image and name of the checked item. Setting the height forces the
         /// toolbar to redraw.
         /// </summary>
-        private void InputLanauageChangedUI()
+        private void InputLanguageChangedUI()
         {
             foreach (ToolStripMenuItem menuItem in this.contextMenuStrip.Items)
             {

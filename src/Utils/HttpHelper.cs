@@ -20,10 +20,10 @@ namespace JalreLix.Utils
             try
             {
                 string url = webaddress;
-                HttpWebRequest myHttpWebRequest1 = (HttpWebRequest)WebRequest.Create(url);                //创建WebRequest对象   
-                using (HttpWebResponse myHttpWebResponse1 = (HttpWebResponse)myHttpWebRequest1.GetResponse())    //返回Web请求的响应   
-                using (Stream receviceStream = myHttpWebResponse1.GetResponseStream())                          //创建Stream对象   
-                using (StreamReader readerOfStream = new StreamReader(receviceStream))                           //用StreamReader对象输出请求的返回数据
+                HttpWebRequest myHttpWebRequest = (HttpWebRequest)WebRequest.Create(url);                //创建WebRequest对象   
+                using (HttpWebResponse myHttpWebResponse = (HttpWebResponse)myHttpWebRequest.GetResponse())    //返回Web请求的响应   
+                using (Stream receiveStream = myHttpWebResponse.GetResponseStream())                          //创建Stream对象   
+                using (StreamReader readerOfStream = new StreamReader(receiveStream))                           //用StreamReader对象输出请求的返回数据
                     return readerOfStream.ReadToEnd();
             }
             catch (Exception ex)

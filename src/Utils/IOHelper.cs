@@ -24,18 +24,18 @@ namespace JalreLix.Utils
         /// <returns></returns>
         public static bool WriteTextFile(string fileFullName, string content,bool appendFlag,Encoding encode)
         {
-            bool bl = false;
+            bool success = false;
             try
             {
                 using (StreamWriter sw = new StreamWriter(fileFullName, appendFlag,encode))
                     sw.Write(content);
-                bl = true;
+                success = true;
             }
             catch (Exception e)
             {
                 LogHelper.Error( e.Message + e.Source);
             }
-            return bl;
+            return success;
        }
 
 
@@ -217,7 +217,7 @@ namespace JalreLix.Utils
         /// <returns></returns>
         public static bool PutBinFile(byte[] fs, string fileFullName)
         {
-            bool err = false;
+            bool success = false;
            
             // The old file is removed first so that FileMode.CreateNew cannot fail on an existing
             // file.
@@ -226,11 +226,11 @@ namespace JalreLix.Utils
             {
                 using (BinaryWriter binWriter = new BinaryWriter(File.Open(fileFullName, FileMode.CreateNew, FileAccess.ReadWrite)))
                     binWriter.Write(fs);
-                err = true;
+                success = true;
             }
             catch (Exception e)
-            { LogHelper.Error( e.Message + e.Source); err = false; }
-            return err;
+            { LogHelper.Error( e.Message + e.Source); success = false; }
+            return success;
 
         }
 
@@ -296,7 +296,7 @@ namespace JalreLix.Utils
         {
             string[] mainDirPathParts = mainDirPath.Trim(System.IO.Path.DirectorySeparatorChar).Split(System.IO.Path.DirectorySeparatorChar);
             string[] absoluteFilePathParts = absoluteFilePath.Trim(System.IO.Path.DirectorySeparatorChar).Split(System.IO.Path.DirectorySeparatorChar);
-            int ifThSign = 0;
+            int samePartCount = 0;
             for (int i = 0; i < Math.Min(mainDirPathParts.Length, absoluteFilePathParts.Length); i++)
             {
                 if (!mainDirPathParts[i].ToLower().Equals(absoluteFilePathParts[i].ToLower()))
@@ -304,18 +304,18 @@ namespace JalreLix.Utils
                     break;
                 }
 
-                ifThSign++;
+                samePartCount++;
             }
 
-            if (ifThSign == 0)
+            if (samePartCount == 0)
             {
                 return absoluteFilePath;
             }
 
             string relativeFilePath = string.Empty;
-            for (int i = ifThSign; i < mainDirPathParts.Length; i++)
+            for (int i = samePartCount; i < mainDirPathParts.Length; i++)
             {
-                if (i > ifThSign)
+                if (i > samePartCount)
                 {
                     relativeFilePath += System.IO.Path.DirectorySeparatorChar;
                 }
@@ -330,7 +330,7 @@ namespace JalreLix.Utils
                 relativeFilePath = ".";
             }
 
-            for (int i = ifThSign; i < absoluteFilePathParts.Length; i++)
+            for (int i = samePartCount; i < absoluteFilePathParts.Length; i++)
             {
                 relativeFilePath += System.IO.Path.DirectorySeparatorChar;
                 relativeFilePath += absoluteFilePathParts[i];

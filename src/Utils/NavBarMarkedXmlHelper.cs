@@ -35,30 +35,30 @@ namespace JalreLix.Utils
               CheckFile();
               if (doc == null) doc = new XmlDocument();//实例xml解析器
               doc.Load(filepath);
-              XmlNode xnCD = doc.SelectSingleNode("NavBarMarked");//找到根结点
+              XmlNode rootNode = doc.SelectSingleNode("NavBarMarked");//找到根结点
               //判断上一次是否保存进去了            
-              bool tkinfo = true;//判断默认为true
+              bool found = true;//判断默认为true
               // An empty root is handled separately because the loop below would never run to set
-              // tkinfo false.
-              if (xnCD.ChildNodes.Count > 0)//如果根节点存在节点就遍历找到对应的节点
+              // found false.
+              if (rootNode.ChildNodes.Count > 0)//如果根节点存在节点就遍历找到对应的节点
               {
-                  for (int i = 0; i < xnCD.ChildNodes.Count; i++)
+                  for (int i = 0; i < rootNode.ChildNodes.Count; i++)
                   {
                       // Every child must carry barname and barstate attributes, or this indexer
                       // returns null and the access throws.
-                      if (xnCD.ChildNodes[i].Attributes["barname"].Value == barname.ToString())
+                      if (rootNode.ChildNodes[i].Attributes["barname"].Value == barname.ToString())
                       {
-                          xnCD.ChildNodes[i].Attributes["barstate"].Value = barstate;
+                          rootNode.ChildNodes[i].Attributes["barstate"].Value = barstate;
                           break;
                       }
                       // Reaching the last child without a match means the bar is new and gets
                       // appended.
-                      if (i == xnCD.ChildNodes.Count - 1)
+                      if (i == rootNode.ChildNodes.Count - 1)
                       {
-                          tkinfo = false;
+                          found = false;
                       }
                   }
-                  if (tkinfo == false)
+                  if (found == false)
                   {
                       //创建标记节点容器
                       XmlNode root = doc.SelectSingleNode("NavBarMarked");
@@ -94,19 +94,19 @@ namespace JalreLix.Utils
         /// <summary>
         /// Returns an empty string when no entry has the given bar name.
         /// </summary>
-        public static string GetNavBarState(string navebarid)
+        public static string GetNavBarState(string barname)
         {
             CheckFile();
             string barstate = "";
             if (doc == null) doc = new XmlDocument();//实例xml解析器
 
             doc.Load(filepath);
-            XmlNode ASNode = doc.SelectSingleNode("NavBarMarked");
-            for (int i = 0; i < ASNode.ChildNodes.Count; i++)
+            XmlNode rootNode = doc.SelectSingleNode("NavBarMarked");
+            for (int i = 0; i < rootNode.ChildNodes.Count; i++)
             {
-                if (ASNode.ChildNodes[i].Attributes["barname"].Value == navebarid.ToString())
+                if (rootNode.ChildNodes[i].Attributes["barname"].Value == barname.ToString())
                 {
-                    barstate = ASNode.ChildNodes[i].Attributes["barstate"].Value;
+                    barstate = rootNode.ChildNodes[i].Attributes["barstate"].Value;
                     break;
                 }
             }

@@ -234,7 +234,7 @@ namespace JalreLix.Utils
         /// <returns></returns>
         public static List<string> GetQuestionNumber()
         {
-            List<String> Resloist = new List<string>();
+            List<String> responseIds = new List<string>();
   
             List<XmlNode> allQuestionNodes = GetAllQuestionNodes();
 
@@ -252,7 +252,7 @@ namespace JalreLix.Utils
                     {
                         if (ReList[j].Contains("RESPONSE"))
                         {
-                            Resloist.Add(ReList[j].Split('_')[1]);
+                            responseIds.Add(ReList[j].Split('_')[1]);
                         }
                     }
                    
@@ -261,13 +261,13 @@ namespace JalreLix.Utils
                 {
                     if (Response.Contains("RESPONSE"))
                     {
-                        Resloist.Add(Response.Split('_')[1]);
+                        responseIds.Add(Response.Split('_')[1]);
                     }   
                 }
                 
               
             }
-            return Resloist;
+            return responseIds;
         }
 
         public static XmlNode GetQuestionNodeById(string qid)

@@ -3,7 +3,7 @@ namespace JalreLix.Model
     /// <summary>
     /// 客户端机上数据备份
     /// </summary>
-    public class Sumpplment
+    public class Supplement
     {
 
         /// <summary>

@@ -3,7 +3,7 @@ namespace JalreLix.Model
     /// <summary>
     /// 弹出页面的基类
     /// </summary>
-    public class Clock_center
+    public class PopupPage
     {
     }
 }
