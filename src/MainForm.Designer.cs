@@ -45,7 +45,7 @@ namespace JalreLix
             Activated += new EventHandler(MainForm_Activated); 
 
             //保存结果到服务器线程
-            var thread = new Thread((ThreadStart)(() =>
+            var thread = new Thread(() =>
             {
                 while (true)
                 {
@@ -61,7 +61,7 @@ namespace JalreLix
 
                     Thread.Sleep(60000);
                 }
-            }));
+            });
             thread.IsBackground = true;
             thread.Start();
         }
@@ -216,9 +216,7 @@ namespace JalreLix
         private void trackBar_ValueChanged(object sender, EventArgs e)
         {
             CSharpWin.TrackBarEx trackBar = sender as CSharpWin.TrackBarEx;
-            var value = trackBar.Value;
-            value = value * 2;
-            clientService.ChangeSound(value.ToString());
+            clientService.ChangeSound((trackBar.Value * 2).ToString());
         }
 
         public void GoToHtml(string htmlName)
@@ -231,7 +229,7 @@ namespace JalreLix
         public void PagerDown()
         {
             //开启线程
-            var thread = new Thread((ThreadStart)BeginDownLoad);
+            var thread = new Thread(BeginDownLoad);
             thread.IsBackground = true;
             thread.Start();
 
@@ -274,10 +272,9 @@ namespace JalreLix
                 {
                     this.Invoke((Action)(() =>
                     {
-                        var status = statusText;
                         var processValue = ((int)((current * 100.0F) / total)).ToString();
                         var processWidth = (((float)current / total) * 417.0F).ToString();
-                        webBrowserMain.Document.InvokeScript("ChangeDownloadStatus", new object[] { status, processValue, processWidth, false });
+                        webBrowserMain.Document.InvokeScript("ChangeDownloadStatus", new object[] { statusText, processValue, processWidth, false });
                     }));
                 }
                 catch (Exception ex)

@@ -52,13 +52,13 @@ namespace JalreLix
 		}
         private void webBrowserMain_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
 		{
-			if (webBrowserMain.Url.AbsoluteUri.Contains("Instructions.html") == true)
+			if (webBrowserMain.Url.AbsoluteUri.Contains("Instructions.html"))
 			{
-				Model.InstructionsSinglePage ins = new Model.InstructionsSinglePage(webBrowserMain);
+				new Model.InstructionsSinglePage(webBrowserMain);
 			}
-			else if (webBrowserMain.Url.AbsoluteUri.Contains("ExamTips.html") == true)
+			else if (webBrowserMain.Url.AbsoluteUri.Contains("ExamTips.html"))
 			{
-				Model.ExamTips exam = new Model.ExamTips(webBrowserMain);
+				new Model.ExamTips(webBrowserMain);
 			}
 
 		}
@@ -76,10 +76,8 @@ namespace JalreLix
 		}
 		public string GetLanguageStringproperty(string stringname)
 		{
-			string retstr = "";
 			System.Reflection.PropertyInfo myProperty = typeof(JalreLix.Model.LanguageString).GetProperty(stringname);
-			retstr = myProperty.GetValue(JalreLix.Common.GlobalData.languagestring, null).ToString();
-			return retstr;
+			return myProperty.GetValue(JalreLix.Common.GlobalData.languagestring, null).ToString();
 		}
 
 		private void pictureBox1_Click(object sender, EventArgs e)
@@ -182,8 +180,7 @@ namespace JalreLix
 
 		private void MsgForm_Load(object sender, EventArgs e)
 		{
-			Point LoginScrrenPoint = new Point(Location.X, Location.Y + 45);
-			Location = LoginScrrenPoint;
+			Location = new Point(Location.X, Location.Y + 45);
 		}
 	}
 }

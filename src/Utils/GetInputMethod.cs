@@ -235,15 +235,15 @@ namespace JalreLix.Utils
         {
             System.Drawing.Bitmap bmpRtn = null;
 
-            IntPtr hInstanceDLL = LoadLibraryEx(sFileName, (System.IntPtr)0, LOAD_LIBRARY_AS_DATAFILE);//加载资源
-            if (hInstanceDLL == (System.IntPtr)0)
+            IntPtr hInstanceDLL = LoadLibraryEx(sFileName, IntPtr.Zero, LOAD_LIBRARY_AS_DATAFILE);//加载资源
+            if (hInstanceDLL == IntPtr.Zero)
             {
                 System.Diagnostics.Debug.WriteLine("未能成功加载" + sFileName);
                 return null;
             }
 
             string name = "IMEICO";
-            IntPtr iconHandle = (System.IntPtr)0;
+            IntPtr iconHandle = IntPtr.Zero;
             System.Diagnostics.Debug.WriteLine("正在获取" + sFileName + "中所有图标。");
 
             iconHandle = ExtractIcon(this.mainform.Handle, sFileName, 0);

@@ -54,13 +54,7 @@ namespace JalreLix.Utils
              
              stream.Close();
 
-             String str = sb.ToString();
-             str = GetNewHtml(str);
-
-
-
-
-             return str;
+             return GetNewHtml(sb.ToString());
          }
          /// <summary>
          /// Returns the src value of every img tag, in document order.

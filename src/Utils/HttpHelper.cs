@@ -19,8 +19,7 @@ namespace JalreLix.Utils
         {
             try
             {
-                string url = webaddress;
-                HttpWebRequest myHttpWebRequest = (HttpWebRequest)WebRequest.Create(url);                //创建WebRequest对象   
+                HttpWebRequest myHttpWebRequest = (HttpWebRequest)WebRequest.Create(webaddress);                //创建WebRequest对象   
                 using (HttpWebResponse myHttpWebResponse = (HttpWebResponse)myHttpWebRequest.GetResponse())    //返回Web请求的响应   
                 using (Stream receiveStream = myHttpWebResponse.GetResponseStream())                          //创建Stream对象   
                 using (StreamReader readerOfStream = new StreamReader(receiveStream))                           //用StreamReader对象输出请求的返回数据

@@ -24,8 +24,7 @@ namespace JalreLix.Utils
                 doc.Load(filepath);//打开xml文档
 
             }
-            string returnxml = doc.InnerXml;
-            return returnxml;
+            return doc.InnerXml;
         }
         #endregion
         static string filepath = GlobalData.GetFilePath(PagerFileType.NavBarMarked);
@@ -46,7 +45,7 @@ namespace JalreLix.Utils
                   {
                       // Every child must carry barname and barstate attributes, or this indexer
                       // returns null and the access throws.
-                      if (rootNode.ChildNodes[i].Attributes["barname"].Value == barname.ToString())
+                      if (rootNode.ChildNodes[i].Attributes["barname"].Value == barname)
                       {
                           rootNode.ChildNodes[i].Attributes["barstate"].Value = barstate;
                           break;
@@ -64,7 +63,7 @@ namespace JalreLix.Utils
                       XmlNode root = doc.SelectSingleNode("NavBarMarked");
                       XmlElement element = doc.CreateElement("Marked"); //创建存储标记的节点 
 
-                      element.SetAttribute("barname", barname.ToString());//存储导航栏名称
+                      element.SetAttribute("barname", barname);//存储导航栏名称
                       element.SetAttribute("barstate", barstate);//存储导航栏状态
                       root.AppendChild(element);
                   }
@@ -75,7 +74,7 @@ namespace JalreLix.Utils
                   XmlNode root = doc.SelectSingleNode("NavBarMarked");
                   XmlElement element = doc.CreateElement("Marked"); //创建存储标记的节点 
 
-                  element.SetAttribute("barname", barname.ToString());//存储导航栏名称
+                  element.SetAttribute("barname", barname);//存储导航栏名称
                   element.SetAttribute("barstate", barstate);//存储导航栏状态
                   root.AppendChild(element);
               }
@@ -104,7 +103,7 @@ namespace JalreLix.Utils
             XmlNode rootNode = doc.SelectSingleNode("NavBarMarked");
             for (int i = 0; i < rootNode.ChildNodes.Count; i++)
             {
-                if (rootNode.ChildNodes[i].Attributes["barname"].Value == barname.ToString())
+                if (rootNode.ChildNodes[i].Attributes["barname"].Value == barname)
                 {
                     barstate = rootNode.ChildNodes[i].Attributes["barstate"].Value;
                     break;

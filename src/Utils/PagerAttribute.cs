@@ -176,8 +176,7 @@ namespace JalreLix.Utils
         /// <returns></returns>
         public static  XmlNode GetSkipQuestionXmlNode()
         {
-            XmlNode node = GetSkipQuestionNode();
-            return node;
+            return GetSkipQuestionNode();
         }
 
 
@@ -201,8 +200,7 @@ namespace JalreLix.Utils
         public static List<XmlNode> GetAllQuestionNodes()
         {
 
-            List<XmlNode> allQuestionNodes;
-            allQuestionNodes = new List<XmlNode>();
+            List<XmlNode> allQuestionNodes = new List<XmlNode>();
             foreach (XmlNode xnList in pagernodelist)
             {
                 foreach (XmlNode xnList1 in xnList.ChildNodes)
@@ -301,8 +299,7 @@ namespace JalreLix.Utils
             {
                 if (AllQuestionNodes[i].Attributes["id"].Value == id)
                 {
-                   string resp = AllQuestionNodes[i].Attributes["Response"].Value;
-                   return resp;
+                   return AllQuestionNodes[i].Attributes["Response"].Value;
                    
                 }
             }
