@@ -18,7 +18,7 @@ namespace JalreLix.Utils
         {
             Voicelist = new List<VoiceFileInfo>();
 
-            BindFilePathToTreeView(GlobalData.GetFilePath(PagerFileType.Voice), ref Voicelist);
+            BindFilePathToList(GlobalData.GetFilePath(PagerFileType.Voice), ref Voicelist);
             FilesList.Sort();
         }
         public static void Sort()
@@ -31,7 +31,7 @@ namespace JalreLix.Utils
         /// Only top-level files are read; subfolders are skipped. A file name without an extension
         /// makes LastIndexOf return -1 and Substring throw.
         /// </summary>
-        public static void BindFilePathToTreeView(string fileDirectory, ref List<VoiceFileInfo> Files)
+        public static void BindFilePathToList(string fileDirectory, ref List<VoiceFileInfo> Files)
         {
             DirectoryInfo dir = new DirectoryInfo(fileDirectory);
 

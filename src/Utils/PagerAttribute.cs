@@ -51,9 +51,9 @@ namespace JalreLix.Utils
                     XmlDocument doc = new XmlDocument();
                     doc.Load(filepath);
                     pagernodelist = doc.SelectSingleNode("NodeList").ChildNodes;
-                    XmlNode xnList1 = pagernodelist[0];
-                    CurrentQuestion = xnList1;
-                    CurrentQuestionType = xnList1;
+                    XmlNode firstPart = pagernodelist[0];
+                    CurrentQuestion = firstPart;
+                    CurrentQuestionType = firstPart;
                 }
                 return pagernodelist;
             }
@@ -75,20 +75,20 @@ namespace JalreLix.Utils
         {
             
 
-            foreach (XmlNode xnList in pagernodelist)
+            foreach (XmlNode partNode in pagernodelist)
             {
 
-                if (xnList.Attributes["id"].Value == questionId)
-                   return xnList;
-                foreach (XmlNode xnList1 in xnList.ChildNodes)
+                if (partNode.Attributes["id"].Value == questionId)
+                   return partNode;
+                foreach (XmlNode sectionNode in partNode.ChildNodes)
                 {                  
-                    if (xnList1.Attributes["id"].Value == questionId)
-                        return xnList1;
-                    foreach (XmlNode xnList2 in xnList1.ChildNodes)
+                    if (sectionNode.Attributes["id"].Value == questionId)
+                        return sectionNode;
+                    foreach (XmlNode questionNode in sectionNode.ChildNodes)
                     {
                         
-                        if (xnList2.Attributes["id"].Value == questionId)
-                            return xnList2;
+                        if (questionNode.Attributes["id"].Value == questionId)
+                            return questionNode;
                     }
                 }
             }
@@ -201,13 +201,13 @@ namespace JalreLix.Utils
         {
 
             List<XmlNode> allQuestionNodes = new List<XmlNode>();
-            foreach (XmlNode xnList in pagernodelist)
+            foreach (XmlNode partNode in pagernodelist)
             {
-                foreach (XmlNode xnList1 in xnList.ChildNodes)
+                foreach (XmlNode sectionNode in partNode.ChildNodes)
                 {                   
-                    foreach (XmlNode xnList2 in xnList1.ChildNodes)
+                    foreach (XmlNode questionNode in sectionNode.ChildNodes)
                     {
-                        allQuestionNodes.Add(xnList2);
+                        allQuestionNodes.Add(questionNode);
                     }
                 }
             }
